@@ -1,0 +1,38 @@
+using Unity.Entities;
+using UnityEngine;
+
+public class PlayerMovementSystem : ComponentSystem
+{
+    /// <summary>
+    /// Keeps the last facing direction: 0 after moving right, 1 after moving left, and unchanged
+    /// while there is no input.
+    /// </summary>
+    int momentHorizontal;
+
+    protected override void OnUpdate()
+    {
+        Entities.ForEach((Transform transfrom, InputData inputData, MovementData movementData) => 
+        {
+            Vector3 newPos = transfrom.position;
+            Quaternion rotateDir = transfrom.rotation;
+
+            float deltaTime = Time.deltaTime;
+
+            if (inputData.Horizontal > 0)
+            {
+                momentHorizontal = 0;
+            }
+            else if(inputData.Horizontal < 0)
+            {
+                momentHorizontal = 1;
+            }
+
+            newPos.x += movementData.Speed * inputData.Horizontal * deltaTime;
+            // Writes the raw y component of the quaternion instead of an angle.
+            rotateDir.y = momentHorizontal;
+
+            transfrom.position = newPos;
+            transfrom.rotation = rotateDir;
+        });
+    }
+}
