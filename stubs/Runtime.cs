@@ -82,6 +82,6 @@ namespace UnityEngine
     /// </summary>
     public class AudioSource : Behaviour
     {
-        public void PlayOneShot(AudioClip clip) => Console.WriteLine("Sound " + clip.name);
+        public void PlayOneShot(AudioClip clip) => Console.WriteLine(name + ": sound " + clip.name);
     }
 }
