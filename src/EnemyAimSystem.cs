@@ -42,6 +42,7 @@ public class EnemyAimSystem : ComponentSystem
                 // x is negated, which mirrors the angle for enemies facing the player; 57.29578
                 // turns radians into degrees.
                 angle = math.atan2(offset.y,-offset.x) * 57.29578f + randomAngle;
+                aimData.angle = angle;
                 animData.anim.SetFloat(animData.AimParam,angle);
             }
         );

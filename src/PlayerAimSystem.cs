@@ -21,6 +21,7 @@ public class PlayerAimSystem : ComponentSystem
                 offset = Camera.main.ScreenToWorldPoint(new Vector2(data.AimPos.x,data.AimPos.y)) - aimData.rootPos.position;
                 // 57.29578 turns radians into degrees; a point straight above the pivot gives 90.
                 angle = math.atan2(offset.y,offset.x) * 57.29578f;
+                aimData.angle = angle;
                 animData.anim.SetFloat(animData.AimParam,angle);
             }
         );

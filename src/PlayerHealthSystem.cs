@@ -15,7 +15,6 @@ public class PlayerHealthSystem : ComponentSystem
     bool once;
     PlayerHealthData mHealthData;
     UIData uiData;
-    bool playerDie;
     int score;
 
     GameData gameData;
@@ -68,7 +67,7 @@ public class PlayerHealthSystem : ComponentSystem
                         healthData.Die = true;
 
                         // Kills made after the player has died do not add to the score.
-                        if (!playerDie)
+                        if (!gameData.playerDie)
                             uiData.ScoreTxt.text = $"Score: {++score}";
 
                         gameData.enemyDiesCount++;
