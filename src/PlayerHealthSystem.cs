@@ -27,6 +27,9 @@ public class PlayerHealthSystem : ComponentSystem
     {
         if (!uiData)
         {
+            // Makes the score text refresh on the first update after the reload.
+            scoreReset = false;
+
             Entities.ForEach((UIData uiData) => 
             {
                 this.uiData = uiData;
@@ -144,8 +147,6 @@ public class PlayerHealthSystem : ComponentSystem
             await Task.Delay(TimeSpan.FromSeconds(1));
         }
 
-        // Makes the score text refresh on the first update after the reload.
-        scoreReset = false;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
