@@ -98,7 +98,8 @@ public static class Scene
         sound.audioSource = body.AddComponent<AudioSource>();
         sound.shotRifel = new AudioClip { name = "shotRifel" };
         sound.knifeAnim = new AudioClip { name = "knifeAnim" };
-        body.AddComponent<PlayerBulletSettings>();
+        // 25 a bullet: a head shot (ratio 4) takes all 100 health.
+        body.AddComponent<PlayerBulletSettings>().bulletDamage = 25;
         Transform muzzle = new GameObject(name + " Muzzle").transform;
         body.AddComponent<PlayerWeaponSpawnData>().sniperSpawnPoint = muzzle;
         PlayerDamageData damageData = body.AddComponent<PlayerDamageData>();

@@ -59,9 +59,9 @@ public class PlayerHealthSystem : ComponentSystem
                     mHealthData = healthData;
                 }
 
-                // Death happens when the pending damage is at least the current health, so damage
-                // equal to health kills.
-                if (healthData.health <= damageData.damage)
+                // PlayerDamageSystem has already taken the damage from health, so death happens when
+                // health is at or under zero.
+                if (healthData.health <= 0)
                 {
                     // Die latches, so each character scores, counts and ragdolls only once even if
                     // damage stays high on later frames.

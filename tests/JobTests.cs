@@ -180,8 +180,14 @@ public class JobTests
         Shoot(0, -2);
         Frames(30);
         Assert.Contains("Take Damage Enemy1 Body", output.ToString());
-        Assert.Equal(30, enemy.damageData.damage);
-        Assert.Equal(70, enemy.healthData.health);
+        Assert.Equal(37.5f, enemy.damageData.damage);
+        Assert.Equal(62.5f, enemy.healthData.health);
+        // A second hit leaves 25, under the damage but above zero: the enemy lives.
+        Frames(20);
+        Shoot(0, -2);
+        Frames(30);
+        Assert.Equal(25, enemy.healthData.health);
+        Assert.False(enemy.healthData.Die);
     }
 
     [Fact]
@@ -189,7 +195,7 @@ public class JobTests
     {
         Begin(Quiet);
         EnemyTag enemy = Scene.enemies[2];
-        // Enemy3's head, ratio 4: 80 damage leaves 20, at or under the damage.
+        // Enemy3's head, ratio 4: 100 damage leaves 0.
         Shoot(5, 0.5f);
         Frames(30);
         Assert.True(enemy.healthData.Die);
