@@ -69,11 +69,14 @@ public class PlayerHealthSystem : ComponentSystem
                     {
                         healthData.Die = true;
 
-                        // Kills made after the player has died do not add to the score.
-                        if (!gameData.playerDie)
+                        // Only enemy deaths are kills; kills made after the player has died do not
+                        // add to the score.
+                        bool enemy = healthData.GetComponent<EnemyTag>();
+                        if (enemy && !gameData.playerDie)
                             uiData.ScoreTxt.text = $"Score: {++score}";
 
-                        gameData.enemyDiesCount++;
+                        if (enemy)
+                            gameData.enemyDiesCount++;
 
                         Debug.Log("Die");
 

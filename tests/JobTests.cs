@@ -229,12 +229,14 @@ public class JobTests
         Begin(Busy);
         GameData game = Scene.game;
         Assert.True(Until(() => game.playerDie, 20));
-        string score = Scene.ui.ScoreTxt.text;
+        // The player's own death is no kill.
+        Assert.Equal("Score: 0", Scene.ui.ScoreTxt.text);
+        Assert.Equal(0, game.enemyDiesCount);
         // A kill after the player's death does not score.
         Shoot(0, -1);
         Frames(30);
         Assert.True(Scene.enemies[0].healthData.Die);
-        Assert.Equal(score, Scene.ui.ScoreTxt.text);
+        Assert.Equal("Score: 0", Scene.ui.ScoreTxt.text);
         Assert.True(Until(() => Scene.game != game, 5));
         Frames(1);
         Assert.Equal("Score: 0", Scene.ui.ScoreTxt.text);
