@@ -28,8 +28,8 @@ public class PlayerMovementSystem : ComponentSystem
             }
 
             newPos.x += movementData.Speed * inputData.Horizontal * deltaTime;
-            // Writes the raw y component of the quaternion instead of an angle.
-            rotateDir.y = momentHorizontal;
+            // Turns 180 degrees about y to face left, and back to 0 to face right.
+            rotateDir = Quaternion.Euler(0, momentHorizontal * 180, 0);
 
             transfrom.position = newPos;
             transfrom.rotation = rotateDir;

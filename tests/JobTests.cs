@@ -106,7 +106,7 @@ public class JobTests
         Input.horizontal = -0.5f;
         Frames(10);
         Assert.Equal(-5.3f, Scene.player.transform.position.x, 3);
-        Assert.True(Scene.player.transform.right.x < 0);
+        Assert.Equal(-1, Scene.player.transform.right.x, 3);
         Assert.Equal(0.5f, Scene.player.GetComponent<SpeedMixer>().Weight);
     }
 
