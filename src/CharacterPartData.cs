@@ -37,13 +37,12 @@ public class CharacterPartData : MonoBehaviour
        IsRagdoll = !value;
     }
     /// <summary>
-    /// forceCache is multiplied in place and never reset, so repeated calls compound; from (1,1),
-    /// force (2,3) gives (2,3), then (4,9).
+    /// Pushes the part by the force as an impulse; each call pushes by its own force alone.
     /// </summary>
     public void ApplyForce(float2 force)
     {
-        forceCache.x *= force.x;
-        forceCache.y *= force.y;
+        forceCache.x = force.x;
+        forceCache.y = force.y;
         rigidbody2D.AddForce(forceCache, ForceMode2D.Impulse);
     }
 }
