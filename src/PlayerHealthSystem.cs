@@ -63,8 +63,8 @@ public class PlayerHealthSystem : ComponentSystem
                 // health is at or under zero.
                 if (healthData.health <= 0)
                 {
-                    // Die latches, so each character scores, counts and ragdolls only once even if
-                    // damage stays high on later frames.
+                    // Die latches, so each character scores, counts and ragdolls only once while
+                    // health stays at or under zero on later frames.
                     if (!healthData.Die)
                     {
                         healthData.Die = true;
