@@ -39,9 +39,8 @@ public class EnemyAimSystem : ComponentSystem
                     animData.oncePerShot11 = true;
                     randomAngle = UnityEngine.Random.Range(-10, 10);
                 }
-                // x is negated, which mirrors the angle for enemies facing the player; 57.29578
-                // turns radians into degrees.
-                angle = math.atan2(offset.y,-offset.x) * 57.29578f + randomAngle;
+                // x is negated, which mirrors the angle for enemies facing the player.
+                angle = math.atan2(offset.y,-offset.x) * Mathf.Rad2Deg + randomAngle;
                 aimData.angle = angle;
                 animData.anim.SetFloat(animData.AimParam,angle);
             }

@@ -19,8 +19,8 @@ public class PlayerAimSystem : ComponentSystem
             PlayerTag playerTag)=>{
                 // Converts the screen point to world space before subtracting the pivot.
                 offset = Camera.main.ScreenToWorldPoint(new Vector2(data.AimPos.x,data.AimPos.y)) - aimData.rootPos.position;
-                // 57.29578 turns radians into degrees; a point straight above the pivot gives 90.
-                angle = math.atan2(offset.y,offset.x) * 57.29578f;
+                // A point straight above the pivot gives 90.
+                angle = math.atan2(offset.y,offset.x) * Mathf.Rad2Deg;
                 aimData.angle = angle;
                 animData.anim.SetFloat(animData.AimParam,angle);
             }

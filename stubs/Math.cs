@@ -97,6 +97,11 @@ namespace UnityEngine
             return new Vector3(r.x, r.y, r.z);
         }
     }
+
+    public static class Mathf
+    {
+        public const float Rad2Deg = 57.29578f;
+    }
 }
 
 namespace Unity.Mathematics

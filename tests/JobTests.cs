@@ -249,7 +249,7 @@ public class JobTests
         foreach (EnemyTag enemy in Scene.enemies)
         {
             Vector3 offset = Scene.player.transform.position - enemy.transform.position;
-            float spread = AimAngle(enemy) - MathF.Atan2(offset.y, -offset.x) * 57.29578f;
+            float spread = AimAngle(enemy) - MathF.Atan2(offset.y, -offset.x) * Mathf.Rad2Deg;
             Assert.InRange(spread, -10.001f, 9.001f);
             Assert.Equal(MathF.Round(spread), spread, 3);
         }
