@@ -36,9 +36,9 @@ public class BulletSystem : ComponentSystem
             {
                 player.bulletData.SetRotation(Quaternion.Euler(new Vector3(0,0,aimData.angle)));
                 Debug.DrawRay(spawnData.sniperSpawnPoint.position, bulletSettings.bulletDir * 10);
-                Vector3 pos = bulletSettings.bulletDir * bulletSettings.bulletForce;
+                Vector3 force = bulletSettings.bulletDir * bulletSettings.bulletForce;
                 // Force is added every frame while moving, so the bullet keeps speeding up.
-                player.bulletData.AddForce(pos);
+                player.bulletData.AddForce(force);
                 // More than 100 units out on either axis, the bullet returns to the muzzle and is
                 // hidden.
                 if(math.abs(player.bulletData.position.x) > 100 ||
@@ -67,8 +67,8 @@ public class BulletSystem : ComponentSystem
             {
                 enemy.bulletData.SetRotation(Quaternion.Euler(new Vector3(0,0,aimData.angle)));
                 Debug.DrawRay(spawnData.sniperSpawnPoint.position, bulletSettings.bulletDir * 10);
-                Vector3 pos = bulletSettings.bulletDir * bulletSettings.bulletForce;
-                enemy.bulletData.AddForce(pos);
+                Vector3 force = bulletSettings.bulletDir * bulletSettings.bulletForce;
+                enemy.bulletData.AddForce(force);
                  if(math.abs(enemy.bulletData.position.x) > 100 ||
                    math.abs(enemy.bulletData.position.y) > 100) 
                 {

@@ -93,10 +93,9 @@ public class PlayerHealthSystem : ComponentSystem
 
                         // Only x and y of the scaled bullet direction are kept, because the force
                         // is applied as a 2D vector.
-                        var physics = (damageData.bulletDir * damageData.force);
-                        float2 forse = new float2(physics.x, physics.y);
+                        var force = damageData.bulletDir * damageData.force;
 
-                        healthData.characterPartData.ApplyForce(forse);
+                        healthData.characterPartData.ApplyForce(new float2(force.x, force.y));
                     }
                 }
             }
