@@ -109,7 +109,7 @@ public class BulletSystem : ComponentSystem
         damageData.characterPartData = bulletData.characterPartData;
         // Damage is the bullet damage times the part ratio.
         damageData.damage = bulletSettings.bulletDamage * bulletData.characterPartData.GetDamageRatio;
-        damageData.bulletDir = bulletData.GetDirrection;
+        damageData.bulletDir = bulletData.GetDirection;
         damageData.force = bulletSettings.bulletTargetForce;
         damageData.takeDamage = false;
         // Hiding the bullet ends the hit so it deals damage once.

@@ -16,7 +16,7 @@ public class EnemyWeaponSystem : ComponentSystem
         InputData inputData, 
         PlayerAnimatorData animData,
         PlayerWeaponSoundData soundData,
-        PlayerBulletSettings bulletSettigns,
+        PlayerBulletSettings bulletSettings,
         PlayerWeaponSpawnData weaponSpawnData,
         EnemyTag enemyTag
         )=>{
@@ -40,7 +40,7 @@ public class EnemyWeaponSystem : ComponentSystem
                         enemyTag.bulletData.SetPosition(weaponSpawnData.sniperSpawnPoint.position);
                         enemyTag.bulletData.SetRotation(weaponSpawnData.sniperSpawnPoint.rotation);
                         enemyTag.bulletData.SetVisible(false);
-                        bulletSettigns.bulletDir = weaponSpawnData.sniperSpawnPoint.right;
+                        bulletSettings.bulletDir = weaponSpawnData.sniperSpawnPoint.right;
                         // oncePerShot blocks more shots until the knife state clears it; clearing
                         // 2 and 3 re-arms knife sound and bullet show.
                         animData.oncePerShot = true;

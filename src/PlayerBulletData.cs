@@ -14,7 +14,7 @@ public class PlayerBulletData : MonoBehaviour
     /// <summary>
     /// The direction the bullet flies in.
     /// </summary>
-    public Vector3 GetDirrection => rigidbody2D.velocity.normalized;
+    public Vector3 GetDirection => rigidbody2D.velocity.normalized;
     public void SetPosition(Vector3 value)
     {
         transform.position = value;

@@ -11,10 +11,10 @@ public class PlayerMovementSystem : ComponentSystem
 
     protected override void OnUpdate()
     {
-        Entities.ForEach((Transform transfrom, InputData inputData, MovementData movementData) => 
+        Entities.ForEach((Transform transform, InputData inputData, MovementData movementData) => 
         {
-            Vector3 newPos = transfrom.position;
-            Quaternion rotateDir = transfrom.rotation;
+            Vector3 newPos = transform.position;
+            Quaternion rotateDir = transform.rotation;
 
             float deltaTime = Time.deltaTime;
 
@@ -31,8 +31,8 @@ public class PlayerMovementSystem : ComponentSystem
             // Turns 180 degrees about y to face left, and back to 0 to face right.
             rotateDir = Quaternion.Euler(0, momentHorizontal * 180, 0);
 
-            transfrom.position = newPos;
-            transfrom.rotation = rotateDir;
+            transform.position = newPos;
+            transform.rotation = rotateDir;
         });
     }
 }

@@ -15,7 +15,7 @@ public class PlayerWeaponSystem : ComponentSystem
             });
         }
 
-        Entities.ForEach((InputData inputData, PlayerAnimatorData animData, PlayerWeaponSoundData soundData, PlayerBulletSettings bulletSettigns, PlayerWeaponSpawnData weaponSpawnData, PlayerTag playerTag) => 
+        Entities.ForEach((InputData inputData, PlayerAnimatorData animData, PlayerWeaponSoundData soundData, PlayerBulletSettings bulletSettings, PlayerWeaponSpawnData weaponSpawnData, PlayerTag playerTag) => 
         {
             // Firing needs CanShot, the hit button not hovered, a click this frame, and the idle
             // shot state on animator layer 2.
@@ -36,7 +36,7 @@ public class PlayerWeaponSystem : ComponentSystem
                             playerTag.bulletData.SetPosition(weaponSpawnData.sniperSpawnPoint.position);
                             playerTag.bulletData.SetRotation(weaponSpawnData.sniperSpawnPoint.rotation);
 
-                            bulletSettigns.bulletDir = weaponSpawnData.sniperSpawnPoint.right;
+                            bulletSettings.bulletDir = weaponSpawnData.sniperSpawnPoint.right;
 
                             // The bullet is hidden while it is moved to the spawn point and shown
                             // again by the oncePerShot3 step below.
