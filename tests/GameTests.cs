@@ -10,10 +10,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job: each loads the example's scene in a new World and drives it through the input
-/// and the buttons as a player would.
+/// Each test loads the example's scene in a new World and drives it through the input and the
+/// buttons as a player would.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     // Seeds for Random.InitState: with Quiet every enemy starts after 12 s or more, with Busy one
     // enemy starts after 3 s.
